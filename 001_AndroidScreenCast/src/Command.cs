@@ -1,9 +1,43 @@
 using System;
 using System.Reflection;
+using System.Windows.Input;
 
 
 namespace AndroidScreenCast
 {
+    /// <summary>
+    /// An ICommand over an untyped action; without a canExecute it can always execute.
+    /// </summary>
+    public class Command : ICommand
+    {
+        private readonly Action<object> execute;
+        private readonly Func<object, bool> canExecute;
+
+        // Nothing here changes what canExecute answers over time, so the event is never raised.
+        public event EventHandler CanExecuteChanged { add { } remove { } }
+
+        public Command(Action<object> execute)
+            : this(execute, null)
+        {
+        }
+
+        public Command(Action<object> execute, Func<object, bool> canExecute)
+        {
+            this.execute = execute;
+            this.canExecute = canExecute;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return canExecute == null || canExecute(parameter);
+        }
+
+        public void Execute(object parameter)
+        {
+            execute(parameter);
+        }
+    }
+
     /// <summary>
     /// Adapts a typed action to the untyped base command. Parameters of the wrong type are ignored
     /// rather than cast.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows;
 using AndroidScreenCast;
 using AndroidScreenCast.WPFApp;
@@ -13,6 +14,7 @@ namespace AndroidScreenCast.WPFApp
     public partial class MainObmevelWindow : Window
     {
         private MainViewModel viewModel;
+        private DefaultConnectionProcess autoProcess;
 
         public MainObmevelWindow()
         {
@@ -41,6 +43,10 @@ namespace AndroidScreenCast.WPFApp
             // The advanced panel starts collapsed, so it takes no layout space until the Advanced
             // button opens it.
             this.parameter_Panel.Visibility = Visibility.Collapsed;
+
+            // The connection helper reports progress through SetUserMessage, so it is created
+            // after InitializeComponent, once message_Label exists.
+            this.autoProcess = new DefaultConnectionProcess(viewModel, SetUserMessage);
         }
 
         protected override void OnClosed(EventArgs e)
@@ -50,6 +56,26 @@ namespace AndroidScreenCast.WPFApp
             this.viewModel?.ADBClear().ConfigureAwait(false);
 
             base.OnClosed(e);
+        }
+
+        private void SetUserMessage(string msgStr)
+        {
+            this.message_Label.Content = msgStr;
+        }
+
+        private async void StartProcessButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            // Start stays disabled while the connection runs, so a second click cannot start a
+            // second process beside it.
+            this.start_Button.IsEnabled = false;
+            try
+            {
+                await this.autoProcess.StartProcess(CancellationToken.None);
+            }
+            finally
+            {
+                this.start_Button.IsEnabled = true;
+            }
         }
 
         private void ShowAdvance_Click(object sender, RoutedEventArgs e)
