@@ -54,7 +54,7 @@ namespace AndroidScreenCast.Stubs
             }
             else if (args[0] == "connect")
             {
-                if (args[1] == ipAddress + ":" + listenPort) wifiConnected = true;
+                if (args[1] == wifiName) wifiConnected = true;
             }
             else if (args[0] == "kill-server")
             {

@@ -55,7 +55,7 @@ namespace AndroidScreenCast.Tests
                 LocalizeText.UserMsg_Connect_Cable_First, LocalizeText.UserMsg_Connect_Cable_GetData,
                 LocalizeText.UserMsg_Connect_Cable_Unplug, LocalizeText.UserMsg_Connect_Wlan_First,
                 LocalizeText.UserMsg_Connect_Wlan_Permission, LocalizeText.UserMsg_Connect_Success, string.Empty }, messages);
-            Assert.Equal((WifiSerial, "1WMHH8A0F12345", "2c:26:17:0a:1b:2c"), (viewModel.activeDevice.deviceName, viewModel.activeDevice.serialNumber, viewModel.activeDevice.macAddress));
+            Assert.Equal((WifiSerial, headset.usbSerial, headset.macAddress), (viewModel.activeDevice.deviceName, viewModel.activeDevice.serialNumber, viewModel.activeDevice.macAddress));
         }
 
         [Fact]
