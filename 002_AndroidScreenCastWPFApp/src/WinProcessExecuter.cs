@@ -63,8 +63,9 @@ namespace AndroidScreenCast.WPFApp
                 }
 
                 // The result is set from the Exited event; if this method is called again on the
-                // same task source, SetResult would throw.
-                process.Exited += (sender, e) => { tcs.SetResult(output.ToString()); };
+                // same task source, SetResult would throw. Exited can fire before the last
+                // asynchronous output lines arrive; WaitForExit() waits until they are all in the buffer.
+                process.Exited += (sender, e) => { process.WaitForExit(); tcs.SetResult(output.ToString()); };
 
                 process.Start();
 
@@ -79,9 +80,6 @@ namespace AndroidScreenCast.WPFApp
                 if (AppSetting.LOG_PROCESSINFO) Debug.WriteLine("WinProcessExecuter.ExecuteProcess() process started.");
 
                 await tcs.Task;
-                // Exited can fire before the last asynchronous output lines arrive; the 50 ms
-                // pause lets them reach the buffer before the final string is read.
-                await Task.Delay(50);
 
                 if (AppSetting.LOG_PROCESSINFO)
                 {

@@ -15,5 +15,13 @@ namespace AndroidScreenCast.Tests
 
             Assert.Equal("out1" + Environment.NewLine + "out2" + Environment.NewLine, output);
         }
+
+        [Fact]
+        public async Task ExecuteProcess_ReturnsOutput_ThatArrivesAfterTheExit()
+        {
+            var output = await new WinProcessExecuter().ExecuteProcess(new ProcessStartInfo("sh", "-c \"(sleep 0.2; echo late) & echo early\""));
+
+            Assert.Equal("early" + Environment.NewLine + "late" + Environment.NewLine, output);
+        }
     }
 }
