@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows;
-using AndroidScreenCast;
-using AndroidScreenCast.WPFApp;
 
 namespace AndroidScreenCast.WPFApp
 {

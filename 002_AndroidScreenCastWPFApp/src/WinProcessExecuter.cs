@@ -1,5 +1,3 @@
-using AndroidScreenCast;
-using AndroidScreenCast.WPFApp;
 using System;
 using System.Diagnostics;
 using System.Text;
@@ -14,7 +12,6 @@ namespace AndroidScreenCast.WPFApp
             // Because this is always false, only standard output is collected; standard error is
             // read but its lines are thrown away.
             bool useError = false;
-            var result = string.Empty;
 
             using (Process process = new Process())
             {
